@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace IxnoZa.Controls
+{
+	public class SpaceNavigationPage : NavigationPage
+	{
+		public SpaceNavigationPage(Page root) : base(root)
+		{
+			
+		}
+	}
+}

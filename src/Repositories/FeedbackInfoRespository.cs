@@ -1,0 +1,60 @@
+using Newtonsoft.Json;
+using Plugin.Connectivity;
+using System;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Threading.Tasks;
+using IxnoZa.Model;
+
+namespace IxnoZa.Repositories
+{
+    /// <summary>
+    /// Sends feedback to the listing service as a GET request with the fields in the URL path, and
+    /// deserializes the returned ID.
+    /// </summary>
+    public class FeedbackInfoRespository
+    {
+        const string Url = "http://api.listings.example/api/keyID=YOUR_API_KEY/{0}/{1}/{2}/{3}";
+        public string StatusMessage { get; set; }
+
+        public bool CheckConnection()
+        {
+            if (CrossConnectivity.Current.IsConnected)
+                return true;
+            else
+                return false;
+        }
+        System.Net.Http.HttpClient CreateHttpClient()
+        {
+            var httpClient = new System.Net.Http.HttpClient();
+            httpClient.DefaultRequestHeaders.Accept.Clear();
+            httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            return httpClient;
+        }
+
+        public async Task<FreeListingID> InsertFreeListing(FeedbackInfo fbInfo)
+        {
+            try
+            {
+                if (CrossConnectivity.Current.IsConnected)
+                {
+                    var httpClient = CreateHttpClient();
+                    // Field order in the path is name, emails, remark, platform; values are not
+                    // URL-encoded, so a slash in a remark shifts the segments.
+                    string response = await httpClient.GetStringAsync(string.Format(Url,
+                  fbInfo.name, fbInfo.emails,
+                  fbInfo.remark, fbInfo.user_platform));
+                    FreeListingID datas = JsonConvert.DeserializeObject<FreeListingID>(response);
+                    return datas;
+                }
+            }
+            catch (Exception ex)
+            {
+                StatusMessage = $"Failed to retrieve data. {ex.Message}";
+            }
+            // Also reached when the device is offline, so callers cannot tell offline apart from
+            // failure except through StatusMessage.
+            return new FreeListingID();
+        }
+    }
+}
