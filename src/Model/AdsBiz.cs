@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using Plugin.Share;
-using Plugin.Share.Abstractions;
 using SQLite;
 using IxnoZa.Helper;
 

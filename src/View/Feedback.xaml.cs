@@ -95,7 +95,7 @@ namespace IxnoZa.View
                     case Device.Android:
                         _Infoobj.user_platform = "Android";
                         break;
-                    case Device.WinPhone:
+                    case "WinPhone":
                         _Infoobj.user_platform = "WinPhone";
                         break;
                     // Any platform other than the three above is recorded as "UWP".

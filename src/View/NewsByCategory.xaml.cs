@@ -5,8 +5,6 @@ using Xamarin.Forms;
 
 using IxnoZa.Model;
 using Xamarin.Forms.Xaml;
-using IxnoZa.Services;
-using IxnoZa.LanguageConverter;
 using System.Threading.Tasks;
 using IxnoZa.Repositories;
 
