@@ -72,9 +72,8 @@ namespace IxnoZa.Repositories
 
         public async Task<string> GetSearchResultAsync(string query, string page, string category_unique_id, string apiUrl)
         {
-            // Query values are concatenated without URL encoding, and the path is relative with no
-            // base address set on the client.
-            var response = await CreateHttpClient().GetAsync("search?query=" + query + "&page=" + page + "&category_unique_id=" + category_unique_id);
+            // Query values are concatenated without URL encoding after apiUrl.
+            var response = await CreateHttpClient().GetAsync(apiUrl + "search?query=" + query + "&page=" + page + "&category_unique_id=" + category_unique_id);
             if (response.IsSuccessStatusCode)
             {
                 return await response.Content.ReadAsStringAsync();

@@ -301,21 +301,6 @@ namespace IxnoZa.Repositories
             {
                 categoryID = (categoryID == null) ? "" : categoryID.ToUpper();
                 townshipID = (townshipID == null) ? "" : townshipID.ToUpper();
-                if (!String.IsNullOrEmpty(name))
-                {
-                    // Single quotes are doubled here and again in GetBusinessFromNewAPI, so each
-                    // single quote in the input reaches the service as four.
-                    if (name.Contains("'"))
-                    {
-                        name = name.Replace("'", "''");
-                    }
-                    if (name.Contains("’"))
-                    {
-                        // A typographic apostrophe becomes two plain quotes, and the later
-                        // doubling turns them into four.
-                        name = name.Replace("’", "''");
-                    }
-                }
                 List<BusinessApiDTO> businessList = new List<BusinessApiDTO>();
                 if (CrossConnectivity.Current.IsConnected)
                 {
@@ -382,17 +367,6 @@ namespace IxnoZa.Repositories
             try
             {
                 categoryID = (categoryID == null) ? "" : categoryID.ToUpper();
-                if (!String.IsNullOrEmpty(name))
-                {
-                    if (name.Contains("'"))
-                    {
-                        name = name.Replace("'", "''");
-                    }
-                    if (name.Contains("’"))
-                    {
-                        name = name.Replace("’", "''");
-                    }
-                }
                 List<BusinessApiDTO> businessList = new List<BusinessApiDTO>();
                 if (CrossConnectivity.Current.IsConnected)
                 {
