@@ -70,9 +70,9 @@ namespace IxnoZa.View
             {
                 var data = await newsRepository.GetAll(page_count);
 
-                // An empty page, including a later page past the end, shows the alert and pops
-                // this page rather than just stopping.
-                if (data.Count() == 0)
+                // Only an empty first page shows the alert and pops this page; an empty later page
+                // just ends the list.
+                if (data.Count() == 0 && page_count == 0)
                 {
                     await DisplayAlert("Can't Submit !", "Please check back later.", "OK");
                     await Navigation.PopAsync();

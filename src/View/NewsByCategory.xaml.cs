@@ -70,9 +70,8 @@ namespace IxnoZa.View
             if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
             {
                 var results = await newsRepository.GetAllByCategoryId(category_ID,page_count);
-                // An empty result closes the page, including when a later scroll page comes back
-                // empty.
-                if (results.Count() == 0)
+                // Only an empty first page closes the page; an empty later page just ends the list.
+                if (results.Count() == 0 && page_count == 0)
                 {
                     await DisplayAlert("Can't get information !", "Please check back later.", "OK");
                     await Navigation.PopAsync();
