@@ -2,6 +2,9 @@ using Plugin.Connectivity;
 using IxnoZa.Repositories;
 using IxnoZa.View;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 
 namespace IxnoZa
 {
