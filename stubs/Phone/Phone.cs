@@ -19,9 +19,14 @@ namespace Phone
         Thread mainThread;
 
         /// <summary>
-        /// The phone's data folder, where the app keeps its files.
+        /// The phone's data folder, where the app keeps its files; a caller may give another.
         /// </summary>
-        public string DataFolder { get; }
+        public string DataFolder
+        {
+            get { return dataFolder; }
+            set { Directory.CreateDirectory(value); dataFolder = value; }
+        }
+        string dataFolder;
 
         public List<Uri> OpenedUris { get; } = new List<Uri>();
         public List<AlertArguments> Alerts { get; } = new List<AlertArguments>();
@@ -33,10 +38,9 @@ namespace Phone
         /// </summary>
         public bool AlertAnswer { get; set; }
 
-        public Phone(string dataFolder = null)
+        public Phone()
         {
-            DataFolder = dataFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IxnoZa");
-            Directory.CreateDirectory(DataFolder);
+            DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IxnoZa");
             Current = this;
             Device.PlatformServices = new PhonePlatformServices(this);
             DependencyService.Register<ISystemResourcesProvider, PhoneSystemResources>();
