@@ -30,7 +30,6 @@ namespace Phone
 
         public List<Uri> OpenedUris { get; } = new List<Uri>();
         public List<AlertArguments> Alerts { get; } = new List<AlertArguments>();
-        public List<Exception> Crashes { get; } = new List<Exception>();
 
         /// <summary>
         /// The button every alert is answered with: false for cancel (or the only button), true
@@ -83,7 +82,6 @@ namespace Phone
                 catch (Exception ex)
                 {
                     Console.Error.WriteLine("crash: " + ex);
-                    Crashes.Add(ex);
                 }
             }
         }
