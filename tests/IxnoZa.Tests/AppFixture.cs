@@ -102,6 +102,15 @@ namespace IxnoZa.Tests
 
         public SQLiteConnection Database() => new SQLiteConnection(Path.Combine(Phone.DataFolder, "Directory.db3"));
 
+        /// <summary>
+        /// Waits until the app's start has filled the local categories: the seven published ones.
+        /// </summary>
+        public void WaitForLocalCategories() => WaitFor(() =>
+        {
+            using (var db = Database())
+                return db.Table<Categories>().Count() == 7;
+        }, "the categories");
+
         public void Dispose()
         {
             Phone.Stop();

@@ -23,15 +23,13 @@ namespace IxnoZa.Tests
             f = fixture;
         }
 
-        int LocalCategoryCount() => f.Database().Table<Categories>().Count();
-
         [Fact]
         public void Start_ShowsSearchAndFillsTheLocalCategories()
         {
             var app = f.NewApp();
 
             Assert.IsType<Search>(AppFixture.Top(app));
-            f.WaitFor(() => LocalCategoryCount() == 7, "the categories");
+            f.WaitForLocalCategories();
             Assert.DoesNotContain(f.Database().Table<Categories>(), c => c.Name == "Travel Agents");
         }
 
@@ -91,7 +89,7 @@ namespace IxnoZa.Tests
         {
             var app = f.NewApp();
             var search = (Search)AppFixture.Top(app);
-            f.WaitFor(() => LocalCategoryCount() == 7, "the categories");
+            f.WaitForLocalCategories();
             f.Run(() => Ui.Tap(search.FindByName<Label>("catEntry")));
             var picker = f.WaitForPage<CategoriesList>(app);
             var list = picker.FindByName<ListView>("categoryList");
@@ -133,7 +131,7 @@ namespace IxnoZa.Tests
         public void AllCategories_ExpandStarAndOpenACategory()
         {
             var app = f.NewApp();
-            f.WaitFor(() => LocalCategoryCount() == 7, "the categories");
+            f.WaitForLocalCategories();
             f.Run(() => Ui.Tap(((Search)AppFixture.Top(app)).FindByName<Label>("allCategory")));
             var page = f.WaitForPage<HeadingCategoriesList>(app);
             var list = page.FindByName<ListView>("GroupedView");
@@ -159,7 +157,7 @@ namespace IxnoZa.Tests
         public async Task FavouriteLists_ShowsFiltersAndOpensTheStarredCategories()
         {
             var app = f.NewApp();
-            f.WaitFor(() => LocalCategoryCount() == 7, "the categories");
+            f.WaitForLocalCategories();
             await new CategoryRepository().ChangeStatusAsync("C1A0F3E2-0003-4A10-9C01-000000000003", 1);
             f.Run(() => Ui.Menu(app, "Favourite Lists"));
             var page = f.WaitForPage<MyFavouriteList>(app);

@@ -27,7 +27,7 @@ namespace IxnoZa.Tests
         public async Task CategoryRefresh_DeletesUnpublishedAndKeepsFavourites()
         {
             f.NewApp();
-            f.WaitFor(() => f.Database().Table<Categories>().Count() == 7, "the categories");
+            f.WaitForLocalCategories();
             const string restaurants = "C1A0F3E2-0001-4A10-9C01-000000000001";
             using (var db = f.Database())
                 db.Insert(new Categories { Category_ID = "C1A0F3E2-0008-4A10-9C01-000000000008", Name = "Travel Agents" });
@@ -45,7 +45,7 @@ namespace IxnoZa.Tests
         public async Task ServiceStopped_RepositoriesAnswerEmptyAndSayWhy()
         {
             f.NewApp();
-            f.WaitFor(() => f.Database().Table<Categories>().Count() == 7, "the categories");
+            f.WaitForLocalCategories();
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
             try
             {
