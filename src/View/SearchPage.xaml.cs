@@ -41,13 +41,13 @@ namespace IxnoZa.View
             {
                 this.Title = catName;
             }
-            this.BindSearchList();
             // The page's binding context becomes the result collection itself. BindSearchList
             // keeps adding to this same instance as pages arrive.
             this.BindingContext = lstBusiness;
 
 
             InitializeComponent();
+            this.BindSearchList();
             FASCall.Track_App_Page("SearchBy " + (name == null ? "" : ("_" + name)) + (catName == null ? "" : ("_" + catName)) + (tspName == null ? "" : ("_" + tspName)));
             this.businessList.ItemAppearing += (sender, e) =>
             {
