@@ -103,13 +103,18 @@ namespace IxnoZa.Tests
         public SQLiteConnection Database() => new SQLiteConnection(Path.Combine(Phone.DataFolder, "Directory.db3"));
 
         /// <summary>
-        /// Waits until the app's start has filled the local categories: the seven published ones.
+        /// Reads the app's local database through a connection that is closed afterwards.
         /// </summary>
-        public void WaitForLocalCategories() => WaitFor(() =>
+        public T Read<T>(Func<SQLiteConnection, T> read)
         {
             using (var db = Database())
-                return db.Table<Categories>().Count() == 7;
-        }, "the categories");
+                return read(db);
+        }
+
+        /// <summary>
+        /// Waits until the app's start has filled the local categories: the seven published ones.
+        /// </summary>
+        public void WaitForLocalCategories() => WaitFor(() => Read(db => db.Table<Categories>().Count() == 7), "the categories");
 
         public void Dispose()
         {

@@ -30,7 +30,7 @@ namespace IxnoZa.Tests
 
             Assert.IsType<Search>(AppFixture.Top(app));
             f.WaitForLocalCategories();
-            Assert.DoesNotContain(f.Database().Table<Categories>(), c => c.Name == "Travel Agents");
+            Assert.DoesNotContain(f.Read(db => db.Table<Categories>().ToList()), c => c.Name == "Travel Agents");
         }
 
         [Fact]
@@ -145,7 +145,7 @@ namespace IxnoZa.Tests
             var star = (Image)Ui.Tappable(row).Single();
             f.Run(() => Ui.Tap(star));
             Assert.Equal("star_selected.png", f.Run(() => ((FileImageSource)star.Source).File));
-            f.WaitFor(() => f.Database().Find<Categories>(food.Category_ID)?.Is_Favourite == 1, "the favourite");
+            f.WaitFor(() => f.Read(db => db.Find<Categories>(food.Category_ID))?.Is_Favourite == 1, "the favourite");
 
             f.Run(() => list.SelectedItem = food);
             var businesses = f.WaitForPage<BusinessListPage>(app);
@@ -317,7 +317,7 @@ namespace IxnoZa.Tests
             using (var db = f.Database())
                 db.Insert(new Businesses { Business_ID = 90, Name = "Ended advert" });
             Assert.Equal(2, await ads.UpdateBusinessByAPI());
-            var saved = f.Database().Table<Businesses>().OrderBy(b => b.Business_ID).ToList();
+            var saved = f.Read(db => db.Table<Businesses>().OrderBy(b => b.Business_ID).ToList());
             Assert.Equal(new[] { 1, 3 }, saved.Select(b => b.Business_ID));
             Assert.Equal(("Golden Bowl Restaurant", 95m, "T01"), (saved[0].Name, saved[0].Points, saved[0].Township_ID));
         }

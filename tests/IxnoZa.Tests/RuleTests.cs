@@ -36,7 +36,7 @@ namespace IxnoZa.Tests
 
             await repository.UpdateCatFromAPI();
 
-            var local = f.Database().Table<Categories>().ToList();
+            var local = f.Read(db => db.Table<Categories>().ToList());
             Assert.DoesNotContain(local, c => c.Name == "Travel Agents");
             Assert.Equal(1, local.Single(c => c.Category_ID == restaurants).Is_Favourite);
         }
@@ -66,7 +66,7 @@ namespace IxnoZa.Tests
 
                 Assert.All(new[] { categories.StatusMessage, businesses.StatusMessage, townships.StatusMessage, version.StatusMessage, feedback.StatusMessage, ads.StatusMessage, rates.StatusMessage },
                     message => Assert.StartsWith("Failed to retrieve data.", message));
-                Assert.Equal(7, f.Database().Table<Categories>().Count());
+                Assert.Equal(7, f.Read(db => db.Table<Categories>().Count()));
             }
             finally
             {
