@@ -13,7 +13,7 @@ namespace Phone
 {
     public class Phone : SynchronizationContext
     {
-        public static Phone Current { get; private set; }
+        public static new Phone Current { get; private set; }
 
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         Thread mainThread;
