@@ -321,8 +321,7 @@ namespace IxnoZa.Repositories
         }
 
         /// <summary>
-        /// The name is put into the query string without URL encoding, so reserved characters in it
-        /// change the request.
+        /// The name is URL-encoded into the query string.
         /// </summary>
         public async Task<IEnumerable<BusinessApiDTO>> GetBusinessFromNewAPI(List<BusinessApiDTO> selectResult, string catID, string tspID, string bizName,string brandName, int skipCount, int takeCount)
         {
@@ -341,7 +340,7 @@ namespace IxnoZa.Repositories
                     }
                 }
                 string response = await httpClient.GetStringAsync(string.Format(NewUrl,
-              string.IsNullOrEmpty(bizName) ? "" : bizName, string.IsNullOrEmpty(catID) ? "" : (catID == "0") ? "" : catID,
+              string.IsNullOrEmpty(bizName) ? "" : Uri.EscapeDataString(bizName), string.IsNullOrEmpty(catID) ? "" : (catID == "0") ? "" : catID,
                string.IsNullOrEmpty(tspID) ? "" : (tspID == "0") ? "" : tspID, string.IsNullOrEmpty(brandName) ? "" : (brandName),
                skipCount.ToString(), takeCount.ToString()));
 

@@ -82,6 +82,10 @@ namespace IxnoZa.Tests
             f.Run(() => app.MainPage.Navigation.PopAsync());
             var quoted = SearchFor(app, "Aung's");
             Assert.Equal("Aung's Tailoring", f.WaitFor(() => Rows(quoted).FirstOrDefault(), "Aung's").Name);
+
+            f.Run(() => app.MainPage.Navigation.PopAsync());
+            var plus = SearchFor(app, "Card+Print");
+            Assert.Equal("Royal Card+Print", f.WaitFor(() => Rows(plus).FirstOrDefault(), "Card+Print").Name);
         }
 
         [Fact]
