@@ -23,7 +23,7 @@ namespace IxnoZa.Repositories
         const string Url = "http://api.listings.example/api/keyID=YOUR_API_KEY/{0}/{1}/{2}/{3}/{4}/{5}";
         const string UrlBiz = "http://api.listings.example/api/keyID=YOUR_API_KEY/{0}";
         const string UrlBizCat = "http://api.listings.example/api/keyID=YOUR_API_KEY/{0}/{1}";
-        const string NewUrl = "http://api.listings.example/api/search?keyID=YOUR_API_KEY&bizname={0}&CatID={1}&TspID={2}&RegionID={3}&skipCount={4}&takeCount={5}";
+        const string NewUrl = "http://api.listings.example/api/search?keyID=YOUR_API_KEY&bizname={0}&CatID={1}&TspID={2}&RegionID={3}&skipCount={4}&takeCount={5}&BrandName={6}";
 
         /// <summary>
         /// Page size for local and online business paging; page n skips 20 * n rows, so page 2
@@ -321,7 +321,7 @@ namespace IxnoZa.Repositories
         }
 
         /// <summary>
-        /// The name is URL-encoded into the query string.
+        /// The name and brand name are URL-encoded into the query string; no region is chosen.
         /// </summary>
         public async Task<IEnumerable<BusinessApiDTO>> GetBusinessFromNewAPI(List<BusinessApiDTO> selectResult, string catID, string tspID, string bizName,string brandName, int skipCount, int takeCount)
         {
@@ -341,8 +341,8 @@ namespace IxnoZa.Repositories
                 }
                 string response = await httpClient.GetStringAsync(string.Format(NewUrl,
               string.IsNullOrEmpty(bizName) ? "" : Uri.EscapeDataString(bizName), string.IsNullOrEmpty(catID) ? "" : (catID == "0") ? "" : catID,
-               string.IsNullOrEmpty(tspID) ? "" : (tspID == "0") ? "" : tspID, string.IsNullOrEmpty(brandName) ? "" : (brandName),
-               skipCount.ToString(), takeCount.ToString()));
+               string.IsNullOrEmpty(tspID) ? "" : (tspID == "0") ? "" : tspID, "",
+               skipCount.ToString(), takeCount.ToString(), string.IsNullOrEmpty(brandName) ? "" : Uri.EscapeDataString(brandName)));
 
                 IEnumerable<BusinessApiDTO> datas = JsonConvert.DeserializeObject<IEnumerable<BusinessApiDTO>>(response);
                 if (datas.ToList().Count > 0)
