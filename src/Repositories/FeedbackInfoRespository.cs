@@ -39,11 +39,11 @@ namespace IxnoZa.Repositories
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     var httpClient = CreateHttpClient();
-                    // Field order in the path is name, emails, remark, platform; values are not
-                    // URL-encoded, so a slash in a remark shifts the segments.
+                    // Field order in the path is name, emails, remark, platform; each value is
+                    // URL-encoded as one path segment.
                     string response = await httpClient.GetStringAsync(string.Format(Url,
-                  fbInfo.name, fbInfo.emails,
-                  fbInfo.remark, fbInfo.user_platform));
+                  Uri.EscapeDataString(fbInfo.name), Uri.EscapeDataString(fbInfo.emails),
+                  Uri.EscapeDataString(fbInfo.remark), fbInfo.user_platform));
                     FreeListingID datas = JsonConvert.DeserializeObject<FreeListingID>(response);
                     return datas;
                 }

@@ -277,7 +277,7 @@ namespace IxnoZa.Tests
             Submit("Please enter Name !");
             f.Run(() => page.FindByName<Entry>("EntryName").Text = "Ma Ma");
             Submit("Please enter Message !");
-            f.Run(() => { page.FindByName<Entry>("EntryRemark").Text = "Please add more florists"; page.FindByName<Entry>("EntryEmail").Text = "mama@"; });
+            f.Run(() => { page.FindByName<Entry>("EntryRemark").Text = "Any florists in Bahan?"; page.FindByName<Entry>("EntryEmail").Text = "mama@"; });
             Assert.True(f.Run(() => page.FindByName<Label>("lblBizEmail").IsVisible));
             Submit("Email Address in invalid format!");
             Assert.Equal(stored, f.Data.Feedbacks.Count);
@@ -286,7 +286,7 @@ namespace IxnoZa.Tests
             Assert.False(f.Run(() => page.FindByName<Label>("lblBizEmail").IsVisible));
             Submit("Thank you for your feedback !");
             var sent = f.Data.Feedbacks.Last();
-            Assert.Equal(("Ma Ma", "mama@mail.example", "Please add more florists", "Android"), (sent.name, sent.emails, sent.remark, sent.platform));
+            Assert.Equal(("Ma Ma", "mama@mail.example", "Any florists in Bahan?", "Android"), (sent.name, sent.emails, sent.remark, sent.platform));
             f.WaitForPage<Search>(app);
         }
 
