@@ -89,7 +89,7 @@ namespace IxnoZa.Repositories
         }
 
         /// <summary>
-        /// Empty name or region is sent as an empty parameter; the name is not URL-encoded, and
+        /// Empty name or region is sent as an empty parameter; the name is URL-encoded, and
         /// failures return an empty sequence.
         /// </summary>
         public async Task<IEnumerable<Township>> GetAllTownshipsAsyncApi(string tspName,string regID)
@@ -98,7 +98,7 @@ namespace IxnoZa.Repositories
             {
                 var httpClient = CreateHttpClient();
                 string response = await httpClient.GetStringAsync(string.Format(Url,
-            string.IsNullOrEmpty(tspName) ? "" : tspName, string.IsNullOrEmpty(regID) ? "" : regID));
+            string.IsNullOrEmpty(tspName) ? "" : Uri.EscapeDataString(tspName), string.IsNullOrEmpty(regID) ? "" : regID));
 
                 IEnumerable<Township> tsp = JsonConvert.DeserializeObject<IEnumerable<Township>>(response);
                 return tsp;
