@@ -24,7 +24,7 @@ namespace IxnoZa.Repositories
         /// </summary>
         protected async Task<T> GetAsync<T>(string url) where T : new()
         {
-            HttpClient httpClient = CreateHttpClient();
+            using HttpClient httpClient = CreateHttpClient();
             try
             {
                 string response = await httpClient.GetStringAsync(url);
@@ -73,7 +73,8 @@ namespace IxnoZa.Repositories
         public async Task<string> GetSearchResultAsync(string query, string page, string category_unique_id, string apiUrl)
         {
             // Query values are concatenated without URL encoding after apiUrl.
-            var response = await CreateHttpClient().GetAsync(apiUrl + "search?query=" + query + "&page=" + page + "&category_unique_id=" + category_unique_id);
+            using var httpClient = CreateHttpClient();
+            var response = await httpClient.GetAsync(apiUrl + "search?query=" + query + "&page=" + page + "&category_unique_id=" + category_unique_id);
             if (response.IsSuccessStatusCode)
             {
                 return await response.Content.ReadAsStringAsync();

@@ -32,7 +32,7 @@ namespace IxnoZa.Repositories
             try
             {
                 int saveReturn = 0;
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 var ads = JsonConvert.DeserializeObject<IEnumerable<AdsBiz>>(await httpClient.GetStringAsync(string.Format(Url, "ads")));
                 foreach (AdsBiz ad in ads)
                 {

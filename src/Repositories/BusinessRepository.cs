@@ -58,7 +58,7 @@ namespace IxnoZa.Repositories
         {
             try
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 // Empty values are sent as a single space so that no path segment is left empty
                 // and the segment positions stay the same.
                 string response = await httpClient.GetStringAsync(string.Format(Url,
@@ -327,7 +327,7 @@ namespace IxnoZa.Repositories
         {
             try
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 if (!String.IsNullOrEmpty(bizName))
                 {
                     if (bizName.Contains("'"))

@@ -33,7 +33,8 @@ namespace IxnoZa.Repositories
             {
                 int saveReturn = 0;
                 // An empty catName requests every category.
-                var results = await CreateHttpClient().GetStringAsync(string.Format(UrlCat, ""));
+                using var httpClient = CreateHttpClient();
+                var results = await httpClient.GetStringAsync(string.Format(UrlCat, ""));
                 Categories result = new Categories();
                 IEnumerable<API_Category> apiResult = JsonConvert.DeserializeObject<IEnumerable<API_Category>>(results);
                 foreach (API_Category r in apiResult)

@@ -36,7 +36,7 @@ namespace IxnoZa.Repositories
         {
             try
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 // Url has no placeholders, so this format call returns it as it is.
                 string response = await httpClient.GetStringAsync(string.Format(Url));
                 CurrencyAPIResult datas = JsonConvert.DeserializeObject<CurrencyAPIResult>(response);

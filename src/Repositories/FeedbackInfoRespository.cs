@@ -38,7 +38,7 @@ namespace IxnoZa.Repositories
             {
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    var httpClient = CreateHttpClient();
+                    using var httpClient = CreateHttpClient();
                     // Field order in the path is name, emails, remark, platform; each value is
                     // URL-encoded as one path segment.
                     string response = await httpClient.GetStringAsync(string.Format(Url,

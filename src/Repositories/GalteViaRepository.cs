@@ -30,7 +30,7 @@ namespace IxnoZa.Repositories
         {
             if (CrossConnectivity.Current.IsConnected)
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 string response = await httpClient.GetStringAsync(string.Format(Url, name ,date));
 
                 IEnumerable<GalteViaEvent> items = JsonConvert.DeserializeObject<IEnumerable<GalteViaEvent>>(response);

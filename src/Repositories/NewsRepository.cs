@@ -30,7 +30,7 @@ namespace IxnoZa.Repositories
         {
             if (CrossConnectivity.Current.IsConnected)
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 // Page 3 skips 30 items and takes 10.
                 var skipCount = itemCountPerPage * pageNo;
                 var takeCount = itemCountPerPage;
@@ -46,7 +46,7 @@ namespace IxnoZa.Repositories
         {
             if (CrossConnectivity.Current.IsConnected)
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 var skipCount = itemCountPerPage * pageNo;
                 var takeCount = itemCountPerPage;
                 // Path order is category, skip count, take count.
@@ -65,7 +65,7 @@ namespace IxnoZa.Repositories
         {
             if (CrossConnectivity.Current.IsConnected)
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 string response = await httpClient.GetStringAsync(string.Format(Url_Detail, item_Id));
                 System.Collections.Generic.IEnumerable<NewsList> items = JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<NewsList>>(response);
                 return items;

@@ -96,7 +96,7 @@ namespace IxnoZa.Repositories
         {
             try
             {
-                var httpClient = CreateHttpClient();
+                using var httpClient = CreateHttpClient();
                 string response = await httpClient.GetStringAsync(string.Format(Url,
             string.IsNullOrEmpty(tspName) ? "" : Uri.EscapeDataString(tspName), string.IsNullOrEmpty(regID) ? "" : regID));
 

@@ -24,7 +24,8 @@ namespace IxnoZa.Repositories
                 // YDVersion is returned.
                 if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
                 {
-                    var results = await CreateHttpClient().GetStringAsync(Url);
+                    using var httpClient = CreateHttpClient();
+                    var results = await httpClient.GetStringAsync(Url);
                     return JsonConvert.DeserializeObject<YDVersion>(results);
                 }
 
