@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Collections.Generic;
@@ -50,7 +51,7 @@ namespace IxnoZa.View
                         items.count = items.count + "  Views";
 
                         var replaceStart = items.fulltext.Replace("src=\"media/", "src=\"https://www.bridal-portal.example/media/");
-                        var replaceLast = replaceStart.Replace("a href=\"", "a href=\"https://www.bridal-portal.example/");
+                        var replaceLast = Regex.Replace(replaceStart, "a href=\"(?!\\w+:)", "a href=\"https://www.bridal-portal.example/");
                         
                         var htmlSource = new HtmlWebViewSource();
                         htmlSource.Html = @"<html><head><title></title><style type=""text/css"">@font-face {font-family: Pyidaungsu;src: url('Pyidaungsu.ttf')}.mmzg *{font-family: Pyidaungsu;}</style></head>" +

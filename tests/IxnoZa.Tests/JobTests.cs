@@ -244,6 +244,7 @@ namespace IxnoZa.Tests
             var html = f.WaitFor(() => (detail.FindByName<WebView>("wv_fullText").Source as HtmlWebViewSource)?.Html, "the article");
             Assert.Contains("<h3>Renting a wedding dress</h3>", html);
             Assert.Contains("<p>Rental shops.</p>", html);
+            Assert.Contains("<a href=\"http://www.dress-rentals.example/\">", html);
 
             f.Run(() => app.MainPage.Navigation.PopAsync());
             f.WaitForPage<News>(app);
