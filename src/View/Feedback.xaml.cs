@@ -1,6 +1,7 @@
 using Plugin.Connectivity;
 using System;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using IxnoZa.Model;
 using IxnoZa.Repositories;
 using Xamarin.Forms;
@@ -52,7 +53,7 @@ namespace IxnoZa.View
             }
         }
         
-        async void Submit()
+        async Task Submit()
         {
             try
             {
@@ -118,8 +119,7 @@ namespace IxnoZa.View
             }
             catch (Exception)
             {                
-                // Submit is async void and is not awaited, so this rethrow does not reach the
-                // click handler's catch.
+                // The click handler awaits Submit, so this rethrow reaches its catch.
                 throw;
             }
         }
@@ -144,7 +144,7 @@ namespace IxnoZa.View
                     {
                         if (Regex.IsMatch(EntryEmail.Text, _emailRegex, RegexOptions.IgnoreCase))
                         {
-                            Submit();
+                            await Submit();
                         }
                         else
                         {
@@ -153,7 +153,7 @@ namespace IxnoZa.View
                     }
                     else
                     {
-                        Submit();
+                        await Submit();
                     }                    
                 }
             }
