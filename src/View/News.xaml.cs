@@ -84,7 +84,7 @@ namespace IxnoZa.View
                         // Reformats the server date as display text, so created holds only the
                         // formatted string from here on.
                         DateTime dt = Convert.ToDateTime(news.created.ToString());
-                        news.created = dt.ToString("yyyy-MMM-dd HH:mm tt");
+                        news.created = dt.ToString("yyyy-MMM-dd hh:mm tt");
 
                         // The server sends the image path without a scheme or host prefix; each
                         // item is prefixed exactly once because only new rows pass through here.

@@ -81,7 +81,7 @@ namespace IxnoZa.View
                     foreach (var item in results)
                     {
                         var newsDate = Convert.ToDateTime(item.created.ToString());
-                        item.created = newsDate.ToString("yyyy-MMM-dd HH:mm tt");
+                        item.created = newsDate.ToString("yyyy-MMM-dd hh:mm tt");
                         item.image = "http://www." + item.image;
                         var introTextLength = Convert.ToInt32(item.introtext.Length.ToString());
                         // Only the first half of the intro is shown: a 10-character intro keeps 5

@@ -45,7 +45,7 @@ namespace IxnoZa.View
                         Title = items.item_title;
 
                         DateTime translated = Convert.ToDateTime(items.created.ToString());
-                        items.created = translated.ToString("yyyy-MMM-dd HH:mm tt");
+                        items.created = translated.ToString("yyyy-MMM-dd hh:mm tt");
 
                         items.image = "http://www." + items.image;
                         items.count = items.count + "  Views";
