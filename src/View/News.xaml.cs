@@ -53,18 +53,20 @@ namespace IxnoZa.View
             isLoading = true;
             actLoading.IsRunning = true;
 
-            // The fetch runs two seconds later, and isLoading stays set until then so repeated
-            // ItemAppearing calls for the last row do not queue more pages.
+            // The fetch runs two seconds later, and isLoading stays set until it finishes so
+            // repeated ItemAppearing calls for the last row do not queue more pages.
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
-                BindNewsList();
-                actLoading.IsRunning = false;
-                isLoading = false;
+                BindNewsList().ContinueWith(t =>
+                {
+                    actLoading.IsRunning = false;
+                    isLoading = false;
+                }, TaskScheduler.FromCurrentSynchronizationContext());
                 return false;
             });
         }
 
-        private async void BindNewsList()
+        private async Task BindNewsList()
         {
             if (CrossConnectivity.Current.IsConnected)
             {

@@ -54,18 +54,20 @@ namespace IxnoZa.View
             isLoading = true;
             actLoading.IsRunning = true;
             // The fetch runs once after two seconds; returning false stops the timer from
-            // repeating.
+            // repeating. isLoading is cleared when the fetch finishes.
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
-                bindNewsByCategory();
-                actLoading.IsRunning = false;
-                isLoading = false;
+                bindNewsByCategory().ContinueWith(t =>
+                {
+                    actLoading.IsRunning = false;
+                    isLoading = false;
+                }, TaskScheduler.FromCurrentSynchronizationContext());
                 return false;
             });
         }
 
 
-        async void bindNewsByCategory()
+        async Task bindNewsByCategory()
         {
             if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
             {

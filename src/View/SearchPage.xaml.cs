@@ -72,7 +72,7 @@ namespace IxnoZa.View
             await Navigation.PushModalAsync(new RootPageDetail());
         }
 
-        private async void BindSearchList()
+        private async Task BindSearchList()
         {
 
             
@@ -110,13 +110,14 @@ namespace IxnoZa.View
 
                 
                     // Returning false makes the timer fire once, two seconds later. isLoading is
-                    // cleared when the timer fires, not when the fetch inside it finishes, because
-                    // BindSearchList is not awaited.
+                    // cleared when the fetch inside it finishes.
                     Device.StartTimer(TimeSpan.FromSeconds(2), () =>
                     {
-                        BindSearchList();
-                        Title = "Done";
-                        isLoading = false;
+                        BindSearchList().ContinueWith(t =>
+                        {
+                            Title = "Done";
+                            isLoading = false;
+                        }, TaskScheduler.FromCurrentSynchronizationContext());
                         return false;
                     });
 
