@@ -106,16 +106,17 @@ namespace IxnoZa.View
                 page_count++;
                 isLoading = true;
 
+                string title = Title;
                 Title = "Loading";
 
                 
-                    // Returning false makes the timer fire once, two seconds later. isLoading is
-                    // cleared when the fetch inside it finishes.
+                    // Returning false makes the timer fire once, two seconds later. The title comes
+                    // back and isLoading is cleared when the fetch inside it finishes.
                     Device.StartTimer(TimeSpan.FromSeconds(2), () =>
                     {
                         BindSearchList().ContinueWith(t =>
                         {
-                            Title = "Done";
+                            Title = title;
                             isLoading = false;
                         }, TaskScheduler.FromCurrentSynchronizationContext());
                         return false;
@@ -201,8 +202,8 @@ namespace IxnoZa.View
             if (e.SelectedItem != null)
             {
                 
-                // The details page receives the current Title, which may be "Loading" or "Done"
-                // after scrolling.
+                // The details page receives the current Title, which is "Loading" while a further
+                // page loads.
                 BussinessDetailsPage bussinessDetailsPage = new BussinessDetailsPage((BusinessApiDTO)e.SelectedItem, this.Title);
                 ((ListView)sender).SelectedItem = null;
                 Navigation.PushAsync(bussinessDetailsPage);
