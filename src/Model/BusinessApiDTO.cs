@@ -71,8 +71,8 @@ namespace IxnoZa.Model
             {
                 if (Website != null && Website.Count > 0)
                 {
-                    // Only the first website is checked; a null URL here throws.
-                    if (Website[0].URL.Length > 0)
+                    // Only the first website is checked; a null URL counts as none.
+                    if (Website[0].URL?.Length > 0)
                     {
                         return "True";
                     }
@@ -89,8 +89,8 @@ namespace IxnoZa.Model
                 {
 
                     // Only the first social profile is checked, by a case-insensitive search for
-                    // "FACEBOOK"; a null URL throws.
-                    if (SocialProfile[0].URL.ToUpper().Contains("FACEBOOK"))
+                    // "FACEBOOK"; a null URL counts as none.
+                    if (SocialProfile[0].URL?.ToUpper().Contains("FACEBOOK") == true)
                     {
                         return "True";
                     }
