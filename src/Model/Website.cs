@@ -3,7 +3,7 @@ using System;
 namespace IxnoZa.Model
 {
     /// <summary>
-    /// URL may be null; BusinessApiDTO reads its length without checking.
+    /// URL may be null; BusinessApiDTO counts a null first URL as no website.
     /// </summary>
     public class Website
     {
