@@ -102,7 +102,7 @@ namespace IxnoZa.Repositories
                 " INNER JOIN BusinessCategory BC ON B.Business_ID = BC.Business_ID AND BC.Category_ID = ? ORDER BY B.Points DESC , B.Name ASC ", categoryID.ToUpper()))
                     .Skip(itemCountPerPage * pageCount).Take(itemCountPerPage).ToList();
 
-                if (businessList.ToList().Count == 0)
+                if (businessList.Count == 0)
                 {
                     businessList = new List<BusinessesDTO>();
                 }
@@ -140,7 +140,7 @@ namespace IxnoZa.Repositories
                 List<BusinessesDTO> businessList = (await conn.QueryAsync<BusinessesDTO>(sql, "%" + categoryID + "%", "%" + name + "%", "%" + name + "%"))
                     .Skip(itemCountPerPage * pageCount).Take(itemCountPerPage).ToList();
 
-                if (businessList.ToList().Count == 0)
+                if (businessList.Count == 0)
                 {
                     businessList = new List<BusinessesDTO>();
                 }
@@ -188,7 +188,7 @@ namespace IxnoZa.Repositories
                 List<BusinessesDTO> businessList = (await conn.QueryAsync<BusinessesDTO>(sql, "%" + categoryID + "%", "%" + name + "%", "%" + name + "%", "%" + townshipID + "%"))
                     .Skip(itemCountPerPage * pageCount).Take(itemCountPerPage).ToList();
 
-                if (businessList.ToList().Count == 0)
+                if (businessList.Count == 0)
                 {
                     businessList = new List<BusinessesDTO>();
                 }
@@ -246,7 +246,7 @@ namespace IxnoZa.Repositories
                 " WHERE BC.Business_ID = " + bussinessID.ToString() + "";
 
                 List<Categories> categoryList = await conn.QueryAsync<Categories>(sql);
-                if (categoryList.ToList().Count == 0)
+                if (categoryList.Count == 0)
                 {
                     catList.Add(new Categories());
                 }
@@ -275,7 +275,7 @@ namespace IxnoZa.Repositories
                 " WHERE BC.Main=1 AND BC.Business_ID = " + bussinessID.ToString() + "";
 
                 List<Categories> categoryList = await conn.QueryAsync<Categories>(sql);
-                if (categoryList.ToList().Count == 0)
+                if (categoryList.Count == 0)
                 {
                     catInfo = new Categories();
                 }

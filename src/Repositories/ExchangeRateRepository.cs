@@ -37,8 +37,7 @@ namespace IxnoZa.Repositories
             try
             {
                 using var httpClient = CreateHttpClient();
-                // Url has no placeholders, so this format call returns it as it is.
-                string response = await httpClient.GetStringAsync(string.Format(Url));
+                string response = await httpClient.GetStringAsync(Url);
                 CurrencyAPIResult datas = JsonConvert.DeserializeObject<CurrencyAPIResult>(response);
                 return datas;
             }

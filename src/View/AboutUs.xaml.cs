@@ -26,37 +26,37 @@ namespace IxnoZa.View
         {
             lblYgnPhone.GestureRecognizers.Add(new TapGestureRecognizer()
             {
-                Command = new Command(() => { PhoneCall(lblYgnPhone.Text.ToString()); })
+                Command = new Command(() => { PhoneCall(lblYgnPhone.Text); })
             });
 
             lblMdyPhone1.GestureRecognizers.Add(new TapGestureRecognizer()
             {
-                Command = new Command(() => { PhoneCall(lblMdyPhone1.Text.ToString()); })
+                Command = new Command(() => { PhoneCall(lblMdyPhone1.Text); })
             });
 
             lblMdyPhone2.GestureRecognizers.Add(new TapGestureRecognizer()
             {
-                Command = new Command(() => { PhoneCall(lblMdyPhone2.Text.ToString()); })
+                Command = new Command(() => { PhoneCall(lblMdyPhone2.Text); })
             });
 
             lblMdyPhone3.GestureRecognizers.Add(new TapGestureRecognizer()
             {
-                Command = new Command(() => { PhoneCall(lblMdyPhone3.Text.ToString()); })
+                Command = new Command(() => { PhoneCall(lblMdyPhone3.Text); })
             });
 
             lblWS.GestureRecognizers.Add(new TapGestureRecognizer()
             {
-                Command = new Command(() => { Device.OpenUri(new Uri("http://" + lblWS.Text.ToString())); })
+                Command = new Command(() => { Device.OpenUri(new Uri("http://" + lblWS.Text)); })
             });
 
 			ygnEmail.GestureRecognizers.Add(new TapGestureRecognizer()
 			{
-				Command = new Command(() => { goToEmail(ygnEmail.Text.ToString()); })
+				Command = new Command(() => { goToEmail(ygnEmail.Text); })
 			});
 
 			mdyEmail.GestureRecognizers.Add(new TapGestureRecognizer()
 			{
-				Command = new Command(() => { goToEmail(mdyEmail.Text.ToString()); })
+				Command = new Command(() => { goToEmail(mdyEmail.Text); })
 			});
 
         }

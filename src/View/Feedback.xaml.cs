@@ -67,7 +67,7 @@ namespace IxnoZa.View
                 else
                 {
                     // Every "/" becomes "-", e.g. "A/B" is stored as "A-B".
-                    _Infoobj.name = EntryName.Text.Trim().ToString().Replace("/", "-");
+                    _Infoobj.name = EntryName.Text.Trim().Replace("/", "-");
                 }
 
                 if (String.IsNullOrEmpty(EntryEmail.Text))
@@ -76,7 +76,7 @@ namespace IxnoZa.View
                 }
                 else
                 {
-                    _Infoobj.emails = EntryEmail.Text.Trim().ToString();
+                    _Infoobj.emails = EntryEmail.Text.Trim();
                 }
 
                 if (String.IsNullOrEmpty(EntryRemark.Text))
@@ -85,7 +85,7 @@ namespace IxnoZa.View
                 }
                 else
                 {
-                    _Infoobj.remark = EntryRemark.Text.Trim().ToString().Replace("/","-");
+                    _Infoobj.remark = EntryRemark.Text.Trim().Replace("/","-");
                 }
 
                 switch (Device.RuntimePlatform)

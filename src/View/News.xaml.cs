@@ -94,7 +94,7 @@ namespace IxnoZa.View
 
                         // Keeps the first half of the intro, counted in UTF-16 chars: 10 chars
                         // keep 5, 1 keeps 0, and an empty intro gives just "... See More".
-                        int length = Convert.ToInt32(news.introtext.Length.ToString());
+                        int length = news.introtext.Length;
                         news.introtext = news.introtext.Substring(0, (length / 2)) + "... See More";
 
                         news.count = news.count + "  Views";

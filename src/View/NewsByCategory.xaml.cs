@@ -85,7 +85,7 @@ namespace IxnoZa.View
                         var newsDate = Convert.ToDateTime(item.created.ToString());
                         item.created = newsDate.ToString("yyyy-MMM-dd hh:mm tt");
                         item.image = "http://www." + item.image;
-                        var introTextLength = Convert.ToInt32(item.introtext.Length.ToString());
+                        var introTextLength = item.introtext.Length;
                         // Only the first half of the intro is shown: a 10-character intro keeps 5
                         // characters before "... See More".
                         item.introtext = item.introtext.Substring(0, (introTextLength / 2)) + "... See More";

@@ -182,7 +182,7 @@ namespace IxnoZa.View
             // is passed rather than null.
             if (!string.IsNullOrEmpty(entryInput.Text))
             {
-                name_searched = entryInput.Text.ToString().Trim();
+                name_searched = entryInput.Text.Trim();
             }
 
             SearchPage adsPage = new SearchPage(name_searched, 0, cat_selected, township_selected, selected_cat_name, selected_tsp_name);

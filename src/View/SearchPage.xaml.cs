@@ -145,7 +145,7 @@ namespace IxnoZa.View
             {
                 if(web != null)
                 {
-                    webSite = web[0].URL.Trim().ToString();
+                    webSite = web[0].URL.Trim();
                     webSite = webSite.Replace("https://", "").Replace("http://", "");
                     webSite = webSite.Split(',')[0];
                 }
@@ -183,7 +183,7 @@ namespace IxnoZa.View
             {
                 if (facebook != null)
                 {
-                    webSite = facebook[0].URL.Trim().ToString();
+                    webSite = facebook[0].URL.Trim();
                     webSite = webSite.Replace("https://", "").Replace("http://", "");
                     // This also removes a "http:" or "https:" left over without slashes after
                     // splitting.
