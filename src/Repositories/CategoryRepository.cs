@@ -35,11 +35,10 @@ namespace IxnoZa.Repositories
                 // An empty catName requests every category.
                 using var httpClient = CreateHttpClient();
                 var results = await httpClient.GetStringAsync(string.Format(UrlCat, ""));
-                Categories result = new Categories();
                 IEnumerable<API_Category> apiResult = JsonConvert.DeserializeObject<IEnumerable<API_Category>>(results);
                 foreach (API_Category r in apiResult)
                 {
-                    result = new Categories();
+                    Categories result = new Categories();
                     result.Category_ID = r.cat_guid;
                     result.Name = r.cat_name;
                     result.Name_Myanmar = r.cat_name_mm;
@@ -79,8 +78,7 @@ namespace IxnoZa.Repositories
         {
             try
             {
-                Categories isExist = new Categories();
-                isExist = await this.conn.Table<Categories>().Where(c => c.Category_ID == item.Category_ID).FirstOrDefaultAsync();
+                Categories isExist = await this.conn.Table<Categories>().Where(c => c.Category_ID == item.Category_ID).FirstOrDefaultAsync();
                 if (isExist != null)
                 {
                     // The query already matched on Category_ID, so this is always true and the
@@ -134,8 +132,7 @@ namespace IxnoZa.Repositories
         {
             try
             {
-                Categories isExist = new Categories();
-                isExist = await this.conn.Table<Categories>().Where(c => c.Category_ID == item.Category_ID).FirstOrDefaultAsync();
+                Categories isExist = await this.conn.Table<Categories>().Where(c => c.Category_ID == item.Category_ID).FirstOrDefaultAsync();
                 if (isExist != null)
                 {
                     if (isExist.Category_ID == item.Category_ID)
@@ -205,8 +202,7 @@ namespace IxnoZa.Repositories
         {
             try
             {
-                Categories cat = new Categories();
-                cat = await this.conn.Table<Categories>().Where(b => b.Category_ID == catID).FirstOrDefaultAsync();
+                Categories cat = await this.conn.Table<Categories>().Where(b => b.Category_ID == catID).FirstOrDefaultAsync();
                 // An unknown catID leaves cat null, so this throws and the method returns 0.
                 cat.Is_Favourite = isFavourite;
                 return await conn.UpdateAsync(cat);

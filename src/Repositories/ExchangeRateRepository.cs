@@ -38,8 +38,7 @@ namespace IxnoZa.Repositories
             {
                 using var httpClient = CreateHttpClient();
                 string response = await httpClient.GetStringAsync(Url);
-                CurrencyAPIResult datas = JsonConvert.DeserializeObject<CurrencyAPIResult>(response);
-                return datas;
+                return JsonConvert.DeserializeObject<CurrencyAPIResult>(response);
             }
             catch (Exception ex)
             {

@@ -44,8 +44,7 @@ namespace IxnoZa.Repositories
                     string response = await httpClient.GetStringAsync(string.Format(Url,
                   Uri.EscapeDataString(fbInfo.name), Uri.EscapeDataString(fbInfo.emails),
                   Uri.EscapeDataString(fbInfo.remark), fbInfo.user_platform));
-                    FreeListingID datas = JsonConvert.DeserializeObject<FreeListingID>(response);
-                    return datas;
+                    return JsonConvert.DeserializeObject<FreeListingID>(response);
                 }
             }
             catch (Exception ex)

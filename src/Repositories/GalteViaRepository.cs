@@ -33,8 +33,7 @@ namespace IxnoZa.Repositories
                 using var httpClient = CreateHttpClient();
                 string response = await httpClient.GetStringAsync(string.Format(Url, name ,date));
 
-                IEnumerable<GalteViaEvent> items = JsonConvert.DeserializeObject<IEnumerable<GalteViaEvent>>(response);
-                return items;
+                return JsonConvert.DeserializeObject<IEnumerable<GalteViaEvent>>(response);
             }
             return Enumerable.Empty<GalteViaEvent>();
         }

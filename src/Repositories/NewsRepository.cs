@@ -36,8 +36,7 @@ namespace IxnoZa.Repositories
                 var takeCount = itemCountPerPage;
                 string response = await httpClient.GetStringAsync(string.Format(Url, skipCount.ToString(), takeCount.ToString()));
 
-                System.Collections.Generic.IEnumerable<NewsList> items = JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<NewsList>>(response);
-                return items;
+                return JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<NewsList>>(response);
             }
             return System.Linq.Enumerable.Empty<NewsList>();
         }
@@ -52,8 +51,7 @@ namespace IxnoZa.Repositories
                 // Path order is category, skip count, take count.
                 string response = await httpClient.GetStringAsync(string.Format(Url_ByCatId,cat_Id, skipCount.ToString(), takeCount.ToString()));
 
-                System.Collections.Generic.IEnumerable<NewsList> items = JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<NewsList>>(response);
-                return items;
+                return JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<NewsList>>(response);
             }
             return System.Linq.Enumerable.Empty<NewsList>();
         }
@@ -67,8 +65,7 @@ namespace IxnoZa.Repositories
             {
                 using var httpClient = CreateHttpClient();
                 string response = await httpClient.GetStringAsync(string.Format(Url_Detail, item_Id));
-                System.Collections.Generic.IEnumerable<NewsList> items = JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<NewsList>>(response);
-                return items;
+                return JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<NewsList>>(response);
             }
             return System.Linq.Enumerable.Empty<NewsList>();
         }

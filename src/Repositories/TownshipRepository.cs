@@ -43,8 +43,7 @@ namespace IxnoZa.Repositories
                     "OR Township_ID IN(SELECT DISTINCT Township_ID FROM Businesses) " +
                     " ORDER BY Name ASC");
 
-                var result = await conn.QueryAsync<Townships>(sql);
-                return result;
+                return await conn.QueryAsync<Townships>(sql);
             }
             catch (Exception ex)
             {
@@ -60,8 +59,7 @@ namespace IxnoZa.Repositories
                 string sql = string.Format("SELECT * FROM Townships WHERE Division_ID='DEBA42FF-8B7D-43B1-BF2C-828D8C8416F9'  " +
                     " ORDER BY Name ASC");
 
-                var result = await conn.QueryAsync<Townships>(sql);
-                return result;
+                return await conn.QueryAsync<Townships>(sql);
             }
             catch (Exception ex)
             {
@@ -76,10 +74,8 @@ namespace IxnoZa.Repositories
             {
                 // Case-insensitive substring match on the name; a null name throws and yields an
                 // empty result.
-                var result = await conn.Table<Townships>().Where(v => v.Name.ToUpper().Contains(name.ToUpper()))
+                return await conn.Table<Townships>().Where(v => v.Name.ToUpper().Contains(name.ToUpper()))
                 .ToListAsync();
-
-                return result;
             }
             catch (Exception ex)
             {
@@ -100,8 +96,7 @@ namespace IxnoZa.Repositories
                 string response = await httpClient.GetStringAsync(string.Format(Url,
             string.IsNullOrEmpty(tspName) ? "" : Uri.EscapeDataString(tspName), string.IsNullOrEmpty(regID) ? "" : regID));
 
-                IEnumerable<Township> tsp = JsonConvert.DeserializeObject<IEnumerable<Township>>(response);
-                return tsp;
+                return JsonConvert.DeserializeObject<IEnumerable<Township>>(response);
             }
             catch (Exception ex)
             {

@@ -18,7 +18,6 @@ namespace IxnoZa.View
         private ObservableCollection<Heading> _allCats = new ObservableCollection<Heading>();
         private ObservableCollection<Heading> _expandedHeading = new ObservableCollection<Heading>();
         private CategoryRepository catRepository = new CategoryRepository();
-        private Categories ctg = new Categories();
 
 
         public HeadingCategoriesList()
@@ -83,8 +82,7 @@ namespace IxnoZa.View
                 {
                     foreach (var Cat in hths)
                     {
-                        this.ctg = Cat;
-                        hth.Add(ctg);
+                        hth.Add(Cat);
                     }
                 }
                 this._expandedHeading.Add(hth);
