@@ -54,7 +54,7 @@ namespace IxnoZa.Repositories
         /// Appends the results to selectResult and returns that same list, so the caller's list
         /// grows across calls.
         /// </summary>
-        public async Task<IEnumerable<BusinessesDTO>> GetBusinessFromAPI(List<BusinessesDTO> selectResult, string catID, string tspID, string bizName, int inCludeAds, int skipCount, int takeCount)
+        public async Task<IEnumerable<BusinessesDTO>> GetBusinessFromAPI(List<BusinessesDTO> selectResult, string catID, string tspID, string bizName, int includeAds, int skipCount, int takeCount)
         {
             try
             {
@@ -63,7 +63,7 @@ namespace IxnoZa.Repositories
                 // and the segment positions stay the same.
                 string response = await httpClient.GetStringAsync(string.Format(Url,
               string.IsNullOrEmpty(catID) ? " " : catID, string.IsNullOrEmpty(tspID) ? " " : tspID,
-              string.IsNullOrEmpty(bizName) ? " " : bizName, inCludeAds.ToString(), skipCount.ToString(), takeCount.ToString()));
+              string.IsNullOrEmpty(bizName) ? " " : bizName, includeAds.ToString(), skipCount.ToString(), takeCount.ToString()));
 
                 IEnumerable<BusinessesDTO> datas = JsonConvert.DeserializeObject<IEnumerable<BusinessesDTO>>(response);
                 // Results are only appended when the service returns at least one item.

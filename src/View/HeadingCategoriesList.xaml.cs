@@ -16,7 +16,7 @@ namespace IxnoZa.View
     {
 
         private ObservableCollection<Heading> _allCats = new ObservableCollection<Heading>();
-        private ObservableCollection<Heading> _expandedHeading = new ObservableCollection<Heading>();
+        private ObservableCollection<Heading> _shownHeadings = new ObservableCollection<Heading>();
         private CategoryRepository catRepository = new CategoryRepository();
 
 
@@ -34,23 +34,23 @@ namespace IxnoZa.View
 
             // Sorting before Distinct keeps headings in alphabetical order, and that order sets
             // the group order on screen.
-            List<string> hcs = cats.OrderBy(c => c.Heading).Select(c => c.Heading).Distinct().ToList();
+            List<string> headingTitles = cats.OrderBy(c => c.Heading).Select(c => c.Heading).Distinct().ToList();
             _allCats = new ObservableCollection<Heading>();
 
-            foreach (var hnstring in hcs)
+            foreach (var headingTitle in headingTitles)
             {
-                var cat = cats.Where(c => c.Heading.Equals(hnstring)).ToList();
-                var h = new Heading(hnstring, false) {CatCount = cat.Count};   
+                var headingCats = cats.Where(c => c.Heading.Equals(headingTitle)).ToList();
+                var heading = new Heading(headingTitle, false) {CatCount = headingCats.Count};   
                
-                foreach (Categories Cat in cat)
+                foreach (Categories category in headingCats)
                 {
                     // This appends the local-language name to Name once per load; that combined
                     // text is what the row shows and what is passed on to BusinessListPage.
-                    Cat.Name += " (" + Cat.Name_Myanmar3 + ")";
-                    h.Add(Cat);
+                    category.Name += " (" + category.Name_Myanmar3 + ")";
+                    heading.Add(category);
                 }
 
-                _allCats.Add(h);
+                _allCats.Add(heading);
             }
             await Task.Delay(3000);
             UpdateListContent();
@@ -59,9 +59,9 @@ namespace IxnoZa.View
         void HeaderTapped(object sender, EventArgs args)
         {
             // The index is looked up in the displayed copies but applied to _allCats; this works
-            // because UpdateListContent builds _expandedHeading in the same order as _allCats.
+            // because UpdateListContent builds _shownHeadings in the same order as _allCats.
             int headerindex =
-                _expandedHeading.IndexOf((sender as Label).BindingContext as Heading);
+                _shownHeadings.IndexOf((sender as Label).BindingContext as Heading);
             _allCats[headerindex].Expanded = !_allCats[headerindex].Expanded;
             UpdateListContent();
         }
@@ -70,24 +70,24 @@ namespace IxnoZa.View
         {
             // The displayed headings are rebuilt as fresh copies, and only expanded ones get their
             // categories, so collapsed headings show with no rows.
-            _expandedHeading = new ObservableCollection<Heading>();
+            _shownHeadings = new ObservableCollection<Heading>();
 
-            foreach (Heading hths in _allCats)
+            foreach (Heading heading in _allCats)
             {
                 // CatCount takes the source heading's full count, so a collapsed header still
                 // reports how many categories it holds.
-                var hth = new Heading(hths.Title, hths.Expanded) {CatCount = hths.Count};   
+                var shownHeading = new Heading(heading.Title, heading.Expanded) {CatCount = heading.Count};   
                 
-                if (hths.Expanded)
+                if (heading.Expanded)
                 {
-                    foreach (var Cat in hths)
+                    foreach (var category in heading)
                     {
-                        hth.Add(Cat);
+                        shownHeading.Add(category);
                     }
                 }
-                this._expandedHeading.Add(hth);
+                this._shownHeadings.Add(shownHeading);
             }
-            this.GroupedView.ItemsSource = _expandedHeading;
+            this.GroupedView.ItemsSource = _shownHeadings;
         }
 
         void categoryList_ItemSelected(object sender, SelectedItemChangedEventArgs e)

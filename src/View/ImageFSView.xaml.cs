@@ -48,9 +48,9 @@ namespace IxnoZa.View
                             CacheValidity = new TimeSpan(5, 0, 0, 0)
                         };
 
-                        var thumbnail_tab = new TapGestureRecognizer();
+                        var thumbnailTap = new TapGestureRecognizer();
                         // The handler captures the loop variable, so each tap shows its own photo.
-                        thumbnail_tab.Tapped += (sender, e) =>
+                        thumbnailTap.Tapped += (sender, e) =>
                         {
                             bImg.Source = new UriImageSource
                             {
@@ -60,7 +60,7 @@ namespace IxnoZa.View
                             };
                         };
                         img.VerticalOptions = LayoutOptions.FillAndExpand;
-                        img.GestureRecognizers.Add(thumbnail_tab);
+                        img.GestureRecognizers.Add(thumbnailTap);
 
                         // Each thumbnail gets its own zoom container, so it can be zoomed on its
                         // own.

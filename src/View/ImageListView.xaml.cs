@@ -30,8 +30,8 @@ namespace IxnoZa.View
             Items = new ObservableCollection<ImageUri>();
             if (lst != null)
             {
-                foreach (var phto in lst)
-                    Items.Add(new ImageUri { uri = phto.src });
+                foreach (var photo in lst)
+                    Items.Add(new ImageUri { uri = photo.src });
             }
         }
 

@@ -132,11 +132,11 @@ namespace IxnoZa.View
         {
 
             // Same as the label handler, but for the picture's tap.
-            var label = sender as Image;
-            if (label.GestureRecognizers.Count > 0)
+            var image = sender as Image;
+            if (image.GestureRecognizers.Count > 0)
             {
 
-                NewsDetail page = new NewsDetail((string)((TapGestureRecognizer)label.GestureRecognizers[0]).CommandParameter);
+                NewsDetail page = new NewsDetail((string)((TapGestureRecognizer)image.GestureRecognizers[0]).CommandParameter);
                 await Navigation.PushAsync(page);
 
             }

@@ -40,25 +40,25 @@ namespace IxnoZa.View
                 }
                 else
                 {
-                    foreach (var items in result)
+                    foreach (var item in result)
                     {
-                        Title = items.item_title;
+                        Title = item.item_title;
 
-                        DateTime translated = Convert.ToDateTime(items.created.ToString());
-                        items.created = translated.ToString("yyyy-MMM-dd hh:mm tt");
+                        DateTime translated = Convert.ToDateTime(item.created.ToString());
+                        item.created = translated.ToString("yyyy-MMM-dd hh:mm tt");
 
-                        items.image = "http://www." + items.image;
-                        items.count = items.count + "  Views";
+                        item.image = "http://www." + item.image;
+                        item.count = item.count + "  Views";
 
-                        var replaceStart = items.fulltext.Replace("src=\"media/", "src=\"https://www.bridal-portal.example/media/");
+                        var replaceStart = item.fulltext.Replace("src=\"media/", "src=\"https://www.bridal-portal.example/media/");
                         var replaceLast = Regex.Replace(replaceStart, "a href=\"(?!\\w+:)", "a href=\"https://www.bridal-portal.example/");
                         
                         var htmlSource = new HtmlWebViewSource();
                         htmlSource.Html = @"<html><head><title></title><style type=""text/css"">@font-face {font-family: Pyidaungsu;src: url('Pyidaungsu.ttf')}.mmzg *{font-family: Pyidaungsu;}</style></head>" +
-                                                "<body><div class=\"mmzg\"><h3>" + WebUtility.HtmlEncode(items.item_title) + "</h3><p>" + WebUtility.HtmlEncode(items.created) + "</p>" +
-                                                "<p><img src=\"" + WebUtility.HtmlEncode(items.image) + "\" style='width:100%;height:250px;'></p>" +
+                                                "<body><div class=\"mmzg\"><h3>" + WebUtility.HtmlEncode(item.item_title) + "</h3><p>" + WebUtility.HtmlEncode(item.created) + "</p>" +
+                                                "<p><img src=\"" + WebUtility.HtmlEncode(item.image) + "\" style='width:100%;height:250px;'></p>" +
                                                 replaceLast + "" +
-                                                "<p>" + WebUtility.HtmlEncode(items.count) + "</p></div></body></html>";
+                                                "<p>" + WebUtility.HtmlEncode(item.count) + "</p></div></body></html>";
                         
                         htmlSource.BaseUrl = DependencyService.Get<IBaseUrl>().Get();
 

@@ -121,9 +121,9 @@ namespace IxnoZa.View
 
         private void tspEntry_Focused()
         {
-            var catPopup = new TownshipsList();
+            var tspPopup = new TownshipsList();
             
-            Navigation.PushAsync(catPopup);
+            Navigation.PushAsync(tspPopup);
         }
 
         private void allCategory_Focused()
@@ -185,8 +185,8 @@ namespace IxnoZa.View
                 name_searched = entryInput.Text.Trim();
             }
 
-            SearchPage adsPage = new SearchPage(name_searched, 0, cat_selected, township_selected, selected_cat_name, selected_tsp_name);
-            Navigation.PushAsync(adsPage);
+            SearchPage searchPage = new SearchPage(name_searched, 0, cat_selected, township_selected, selected_cat_name, selected_tsp_name);
+            Navigation.PushAsync(searchPage);
         }
     }
 }
